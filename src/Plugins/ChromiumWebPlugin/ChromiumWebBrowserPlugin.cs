@@ -146,18 +146,20 @@ namespace MovieMaker.Plugin.Plugins.ChromiumWebPlugin
 
         /// <summary>
         /// Any 200 response or POST body counts as a sign of life and cancels the stall timer.
+        /// CEF raises these off the UI thread, so the timer is only touched on the browser's
+        /// dispatcher.
         /// </summary>
         private void ResponseData(string msg)
         {
             if (_needMonitor)
             {
-                StopMonitor();
+                _chromiumWebBrowser?.Dispatcher.BeginInvoke(new Action(StopMonitor));
             }
         }
 
         private void _control_FrameLoadEnd(object sender, FrameLoadEndEventArgs e)
         {
-            StopMonitor();
+            _chromiumWebBrowser?.Dispatcher.BeginInvoke(new Action(StopMonitor));
         }
 
         private string _url = "";
@@ -169,7 +171,7 @@ namespace MovieMaker.Plugin.Plugins.ChromiumWebPlugin
         {
             if (_url.Equals(e.Url))
             {
-                StartMonitor();
+                _chromiumWebBrowser?.Dispatcher.BeginInvoke(new Action(StartMonitor));
             }
         }
 
@@ -338,6 +340,8 @@ namespace MovieMaker.Plugin.Plugins.ChromiumWebPlugin
 
         public void Dispose()
         {
+            _needMonitor = false;
+            StopMonitor();
             _chromiumWebBrowser?.Dispose();
         }
     }
