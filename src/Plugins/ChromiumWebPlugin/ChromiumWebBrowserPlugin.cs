@@ -278,23 +278,23 @@ namespace MovieMaker.Plugin.Plugins.ChromiumWebPlugin
                 return;
             }
 
-            Brush brush2 = Brushes.Black;
+            Brush brush = Brushes.Black;
             string url;
             if (parameter is Tuple<object, object> tuple)
             {
                 url = tuple.Item1.ToString();
                 try
                 {
-                    brush2 = new BrushConverter().ConvertFromString(tuple.Item2.ToString()) as Brush;
+                    brush = new BrushConverter().ConvertFromString(tuple.Item2.ToString()) as Brush;
                 }
                 catch (Exception e)
                 {
                     Console.WriteLine(e.Message);
                 }
 
-                if (brush2 == null)
+                if (brush == null)
                 {
-                    brush2 = Brushes.Black;
+                    brush = Brushes.Black;
                 }
 
                 _needMonitor = true;
@@ -335,7 +335,7 @@ namespace MovieMaker.Plugin.Plugins.ChromiumWebPlugin
             }
           
             _url = url;
-            InitBrowser(url,brush2);
+            InitBrowser(url,brush);
         }
 
         public void Dispose()
