@@ -103,9 +103,9 @@ namespace MovieMaker.Plugin.Plugins.ChromiumWebPlugin
                 MenuHandler = new BrowserMenuHandler(),
             };
             
-            webBrowser.LoadError += _control_LoadError;
-            webBrowser.FrameLoadStart += _control_FrameLoadStart;
-            webBrowser.FrameLoadEnd += _control_FrameLoadEnd;
+            webBrowser.LoadError += ChromiumWebBrowser_LoadError;
+            webBrowser.FrameLoadStart += ChromiumWebBrowser_FrameLoadStart;
+            webBrowser.FrameLoadEnd += ChromiumWebBrowser_FrameLoadEnd;
 
             return webBrowser;
         }
@@ -157,7 +157,7 @@ namespace MovieMaker.Plugin.Plugins.ChromiumWebPlugin
             }
         }
 
-        private void _control_FrameLoadEnd(object sender, FrameLoadEndEventArgs e)
+        private void ChromiumWebBrowser_FrameLoadEnd(object sender, FrameLoadEndEventArgs e)
         {
             _chromiumWebBrowser?.Dispatcher.BeginInvoke(new Action(StopMonitor));
         }
@@ -167,7 +167,7 @@ namespace MovieMaker.Plugin.Plugins.ChromiumWebPlugin
         /// <summary>
         /// Only frames loading exactly the requested url start the stall timer.
         /// </summary>
-        private void _control_FrameLoadStart(object sender, FrameLoadStartEventArgs e)
+        private void ChromiumWebBrowser_FrameLoadStart(object sender, FrameLoadStartEventArgs e)
         {
             if (_url.Equals(e.Url))
             {
@@ -175,7 +175,7 @@ namespace MovieMaker.Plugin.Plugins.ChromiumWebPlugin
             }
         }
 
-        private void _control_LoadError(object sender, LoadErrorEventArgs e)
+        private void ChromiumWebBrowser_LoadError(object sender, LoadErrorEventArgs e)
         {
             // Aborted loads come from navigating away and must not show the error page.
             if (e.ErrorCode != CefErrorCode.Aborted && _needMonitor)
@@ -324,9 +324,9 @@ namespace MovieMaker.Plugin.Plugins.ChromiumWebPlugin
                 {
                     // Handlers are detached before Dispose so late events cannot touch the
                     // disposed browser.
-                    _chromiumWebBrowser.LoadError -= _control_LoadError;
-                    _chromiumWebBrowser.FrameLoadStart -= _control_FrameLoadStart;
-                    _chromiumWebBrowser.FrameLoadEnd -= _control_FrameLoadEnd;
+                    _chromiumWebBrowser.LoadError -= ChromiumWebBrowser_LoadError;
+                    _chromiumWebBrowser.FrameLoadStart -= ChromiumWebBrowser_FrameLoadStart;
+                    _chromiumWebBrowser.FrameLoadEnd -= ChromiumWebBrowser_FrameLoadEnd;
                     _chromiumWebBrowser.Dispose();
                     _chromiumWebBrowser = null;
                 }
