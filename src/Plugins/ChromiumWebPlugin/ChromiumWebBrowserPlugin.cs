@@ -52,7 +52,7 @@ namespace MovieMaker.Plugin.Plugins.ChromiumWebPlugin
 
             var setting = new CefSettings
             {
-                BackgroundColor = CefSharp.Cef.ColorSetARGB(255, 0, 0, 0),
+                BackgroundColor = Cef.ColorSetARGB(255, 0, 0, 0),
                 ChromeRuntime = false,
                 RootCachePath = cachePath,
                 CachePath = globalPath,
@@ -84,7 +84,7 @@ namespace MovieMaker.Plugin.Plugins.ChromiumWebPlugin
             _chromiumWebBrowser.JavascriptObjectRepository.Register(name, objectToBind, isAsync, null);
         }
 
-        public Task<JavascriptResponse> EvaluateScriptAsync(string script, TimeSpan? timeout = default(TimeSpan?), bool useImmediatelyInvokedFuncExpression = false)
+        public Task<JavascriptResponse> EvaluateScriptAsync(string script, TimeSpan? timeout = null, bool useImmediatelyInvokedFuncExpression = false)
         {
             return _chromiumWebBrowser.EvaluateScriptAsync(script, timeout, useImmediatelyInvokedFuncExpression);
         }

@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using CefSharp;
 using CefSharp.Handler;
 
@@ -44,11 +43,10 @@ namespace MovieMaker.Plugin.Plugins.ChromiumWebPlugin
                             return CefReturnValue.Continue;
                         }
 
-                        IList<IPostDataElement> postList = postData.Elements;
                         // The request charset decodes the body so the callback gets text, not
                         // bytes.
                         var charSet = request.GetCharSet();
-                        foreach (var postDataElement in postList)
+                        foreach (var postDataElement in postData.Elements)
                         {
                             // File and empty elements are skipped, so a file-only POST reports
                             // nothing.
